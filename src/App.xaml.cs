@@ -1,0 +1,7 @@
+using System.Windows;
+
+namespace Install_1400;
+
+public partial class App : Application
+{
+}
