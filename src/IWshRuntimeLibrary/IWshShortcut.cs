@@ -15,7 +15,7 @@ namespace IWshRuntimeLibrary
     /// The GUID ties the interface to the COM interface. TypeIdentifier makes it equivalent to any
     /// other declaration with the same GUID, and DefaultMember makes FullName the default member.
     /// </summary>
-    [ComImport, Guid("F935DC23-1CF0-11D0-ADB9-00C04FD58A0B"), DefaultMember("FullName"), TypeIdentifier]
+    [ComImport, Guid("F935DC23-1CF0-11D0-ADB9-00C04FD58A0B"), DefaultMember("FullName"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface IWshShortcut
     {
         /// <summary>
