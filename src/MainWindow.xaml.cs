@@ -741,7 +741,8 @@ namespace Install_1400
         /// <summary>
         /// Writes each embedded resource into the Programs folder under the root, using one pattern
         /// per file. The pattern is: clear attributes, delete, list the path if the file still
-        /// exists, write the resource bytes, add a "Can not create" line if the write throws, and
+        /// exists, write the resource (text for VNW.exe.config, bytes for the rest), add a "Can not
+        /// create" line if the write throws, and
         /// add a "Not Found" line if the file is absent afterwards. It returns the accumulated
         /// lines, which are empty only when no check recorded anything.
         /// </summary>
@@ -1109,7 +1110,7 @@ namespace Install_1400
 
             try
             {
-                File.WriteAllBytes(vnplugin_root + @"\Programs\WpfAnimatedGif.dll", Properties.Resources.Smart_renderer);
+                File.WriteAllBytes(vnplugin_root + @"\Programs\WpfAnimatedGif.dll", Properties.Resources.WpfAnimatedGif);
             }
             catch { val += "Can not create:   WpfAnimatedGif.dll\n"; }
             if (!File.Exists(vnplugin_root + @"\Programs\WpfAnimatedGif.dll"))
@@ -1134,7 +1135,7 @@ namespace Install_1400
 
             try
             {
-                File.WriteAllBytes(vnplugin_root + @"\Programs\VNW.exe.config", Properties.Resources.Smart_renderer);
+                File.WriteAllText(vnplugin_root + @"\Programs\VNW.exe.config", Properties.Resources.VNW_exe);
             }
             catch { val += "Can not create:   VNW.exe.config\n"; }
             if (!File.Exists(vnplugin_root + @"\Programs\VNW.exe.config"))
@@ -1159,7 +1160,7 @@ namespace Install_1400
 
             try
             {
-                File.WriteAllBytes(vnplugin_root + @"\Programs\System.Net.Http.Formatting.dll", Properties.Resources.Smart_renderer);
+                File.WriteAllBytes(vnplugin_root + @"\Programs\System.Net.Http.Formatting.dll", Properties.Resources.System_Net_Http_Formatting);
             }
             catch { val += "Can not create:   System.Net.Http.Formatting.dll\n"; }
             if (!File.Exists(vnplugin_root + @"\Programs\System.Net.Http.Formatting.dll"))
