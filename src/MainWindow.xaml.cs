@@ -6,7 +6,7 @@
  * a BackgroundWorker. The worker clears old files (delete_old), writes the embedded libraries
  * (copy_resources), copies the program folder (CopyDirectory) while reporting a running file
  * count, and creates a desktop shortcut. The completion handler switches the UI to its finished
- * state and shows any error text copy_resources collected.
+ * state and shows any error text copy_resources collected, or the error that stopped the worker.
  */
 using Install_1400.Properties;
 using System;
@@ -465,7 +465,7 @@ namespace Install_1400
                     System.Windows.Forms.DialogResult dr = System.Windows.Forms.MessageBox.Show("Can not delete ms file" + "\n" + "Close 3ds Max program", "VN Error", System.Windows.Forms.MessageBoxButtons.AbortRetryIgnore, System.Windows.Forms.MessageBoxIcon.Question);
                     if (dr == System.Windows.Forms.DialogResult.Abort)
                     {
-                        Close();
+                        Dispatcher.Invoke(Close);
                     }
                     if (dr == System.Windows.Forms.DialogResult.Retry)
                     {
@@ -479,7 +479,7 @@ namespace Install_1400
                     System.Windows.Forms.DialogResult dr = System.Windows.Forms.MessageBox.Show("Can not delete vnpluginroot file" + "\n" + "Close 3ds Max program", "VN Error", System.Windows.Forms.MessageBoxButtons.AbortRetryIgnore, System.Windows.Forms.MessageBoxIcon.Question);
                     if (dr == System.Windows.Forms.DialogResult.Abort)
                     {
-                        Close();
+                        Dispatcher.Invoke(Close);
                     }
                     if (dr == System.Windows.Forms.DialogResult.Retry)
                     {
@@ -522,7 +522,7 @@ namespace Install_1400
                         System.Windows.Forms.DialogResult dr = System.Windows.Forms.MessageBox.Show(files2[i].Name + "\n" + "Close 3ds Max program", "VN Error", System.Windows.Forms.MessageBoxButtons.AbortRetryIgnore, System.Windows.Forms.MessageBoxIcon.Question);
                         if (dr == System.Windows.Forms.DialogResult.Abort)
                         {
-                            Close();
+                            Dispatcher.Invoke(Close);
                         }
                         if (dr == System.Windows.Forms.DialogResult.Retry)
                         {
@@ -587,8 +587,9 @@ namespace Install_1400
 
         /// <summary>
         /// Runs on the UI thread after DoWork returns. It hides the progress display, stops the
-        /// animation timer, plays three beeps and shows the success text. If errors_val is not
-        /// empty, that text replaces the success text in red and the ticks are hidden again.
+        /// animation timer, plays three beeps and shows the success text. If DoWork threw, its
+        /// message is added to errors_val. If errors_val is not empty, that text replaces the
+        /// success text in red and the ticks are hidden again.
         /// </summary>
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -610,6 +611,10 @@ namespace Install_1400
             inf_label.Visibility = System.Windows.Visibility.Visible;
             inf_label.Margin = new Thickness(45, 235, 0, 0);
             inf_label.Content = "TIK3D Installed Successfully";
+
+            // An exception that ended DoWork early is shown as an error, not as success.
+            if (e.Error != null)
+                errors_val += e.Error.Message + "\n";
 
             if (errors_val != "")
             {
@@ -1198,7 +1203,7 @@ namespace Install_1400
             {
                 try
                 {
-                    File.Create(vnplugin_root + @"\Programs\Updated_2.txt");
+                    using (File.Create(vnplugin_root + @"\Programs\Updated_2.txt")) { }
                 }
                 catch { }
             }

@@ -108,6 +108,8 @@ namespace Install_1400.Controlers
                     {
                         if (((RadioButton)panel_main.Children[i]).Tag.ToString().ToUpper() + "\\VN PLUGIN" == vn_root.ToUpper())
                         {
+                            // Unhooked first, so checking it keeps vn_root under this folder name.
+                            ((RadioButton)panel_main.Children[i]).Checked -= radiobuttons;
                             ((RadioButton)panel_main.Children[i]).IsChecked = true;
                         }
                     }
