@@ -1306,19 +1306,19 @@ namespace Install_1400
         {
             if (ismousedown)
             {
-                double pos1 = (startpos_dialog.X + this.PointToScreen(Mouse.GetPosition(System.Windows.Application.Current.MainWindow)).X - startpos.X);
-                if (pos1 < -100)
+                double left = (startpos_dialog.X + this.PointToScreen(Mouse.GetPosition(System.Windows.Application.Current.MainWindow)).X - startpos.X);
+                if (left < -100)
                 {
-                    pos1 = -100;
+                    left = -100;
                 }
-                this.Left = pos1;
+                this.Left = left;
 
-                double pos2 = (startpos_dialog.Y + this.PointToScreen(Mouse.GetPosition(System.Windows.Application.Current.MainWindow)).Y - startpos.Y);
-                if (pos2 < -200)
+                double top = (startpos_dialog.Y + this.PointToScreen(Mouse.GetPosition(System.Windows.Application.Current.MainWindow)).Y - startpos.Y);
+                if (top < -200)
                 {
-                    pos2 = -200;
+                    top = -200;
                 }
-                this.Top = pos2;
+                this.Top = top;
             }
             // The drag ends once the pointer is more than 70 px from the press point in grid
             // coordinates on either axis. The grid moves with the window, so this distance stays
