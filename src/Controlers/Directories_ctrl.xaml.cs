@@ -57,7 +57,7 @@ namespace Install_1400.Controlers
                 RadioButton rad = new RadioButton();
                 // Truncates to whole megabytes, then divides by 1000: 123456789012 bytes shows as
                 // 123.456 GB.
-                rad.Content = drive_infos[i].ToString() + "         Free Space: " + (float)(((int)(free_space / 1000000.0f)) / 1000.0f) + "  GB";
+                rad.Content = drive_infos[i].ToString() + "         Free Space: " + ((int)(free_space / 1000000.0f) / 1000.0f) + "  GB";
                 rad.Height = 30; rad.Width = 400;
                 rad.Tag = drive_infos[i].ToString();
                 rad.Margin = new Thickness(10, 5, 0, 0);
@@ -80,15 +80,14 @@ namespace Install_1400.Controlers
             {
                 try
                 {
-                    RadioButton rad;
                     // Child index equals drive index only if panel_main was empty before this
                     // call.
-                    rad = (RadioButton)panel_main.Children[max_disk_index];
+                    RadioButton rad = (RadioButton)panel_main.Children[max_disk_index];
                     rad.Foreground = Brushes.Green;
                     // Checking the button raises radiobuttons, which sets the same three values
                     // again.
                     rad.IsChecked = true;
-                    vn_root = ((RadioButton)panel_main.Children[max_disk_index]).Tag.ToString() + "\\SeldeVio";
+                    vn_root = rad.Tag.ToString() + "\\SeldeVio";
                     MainWindow.vnplugin_root = vn_root;
                     label_root.Content = "Directory = " + vn_root;
 
