@@ -21,9 +21,6 @@ using System.Windows.Navigation;
 using System.Windows.Threading;
 using System.ComponentModel;
 using System.Collections.Generic;
-using DriveInfo = System.IO.DriveInfo;
-using DirectoryInfo = System.IO.DirectoryInfo;
-using FileInfo = System.IO.FileInfo;
 
 namespace Install_1400
 {
@@ -385,7 +382,7 @@ namespace Install_1400
                 // scripts are in place.
                 worker.RunWorkerAsync();
                 // Moves focus within the hyperlink's focus scope to the window itself.
-                System.Windows.Input.FocusManager.SetFocusedElement(FocusManager.GetFocusScope(hp), this as IInputElement);
+                System.Windows.Input.FocusManager.SetFocusedElement(FocusManager.GetFocusScope(hp), this);
             }
             // This check runs on every click but matches only after worker_RunWorkerCompleted has
             // set the Finish label. On step 4 none of the page branches match, so the next click
